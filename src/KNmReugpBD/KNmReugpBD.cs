@@ -52,7 +52,7 @@ namespace KNmReugpBD
         {
             if (CommandText == null) CommandText = "";
             if (Params is DBNull) Params = "";
-            object[] DataIN = Params is object[] && !(Params is DBNull) ? (object[])Params : new object[] { Params };
+            object[] DataIN = Params is object[] ? (object[])Params : new object[] { Params };
             try { object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref DataIN, ref OwnerData); Params = ""; return ret; }
             catch (System.ServiceModel.FaultException ex) { throw new System.Runtime.InteropServices.COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException) { InicializaServer(); object ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref DataIN, ref OwnerData); Params = ""; return ret; }
@@ -109,7 +109,7 @@ namespace KNmReugpBD
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
         {
 
-            try { g_data_in = p_data_in; object[] DataIN = (object[])p_data_in; object[] DataOUT; int ret = com.ProgramLogin(DataIN, out DataOUT, out p_txtError); p_data_out = DataOUT; return ret; }
+            try { g_data_in = p_data_in; object[] DataOUT; int ret = com.ProgramLogin((object[])p_data_in, out DataOUT, out p_txtError); p_data_out = DataOUT; return ret; }
             catch (System.ServiceModel.FaultException ex) { throw new System.Runtime.InteropServices.COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { p_data_out = 0; p_txtError = ex.Message; return 0; }
             catch (System.TimeoutException ex) { p_data_out = 0; p_txtError = ex.Message; return 0; }
@@ -148,7 +148,7 @@ namespace KNmReugpBD
         public void BuscarPathProgramaArreglo(Object pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object pDataOUT)
         {
             
-            try { object[] Arr = (object[])pArrPrograma; object[] DataOUT;  com.BuscarPathProgramaArreglo(Arr, pStParams, pStTipUsua, pStCodUsua, out DataOUT); pDataOUT = DataOUT; }
+            try { object[] DataOUT; com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out DataOUT); pDataOUT = DataOUT; }
             catch (System.ServiceModel.FaultException ex) { throw new System.Runtime.InteropServices.COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message); }
             catch (System.TimeoutException ex) { throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message); }
@@ -157,7 +157,7 @@ namespace KNmReugpBD
 
         public int GenerarRMT(object pDataIN)
         {
-            try { object[] DataIN = (object[])pDataIN; int ret = com.GenerarRMT(DataIN); return ret; }
+            try { return com.GenerarRMT((object[])pDataIN); }
             catch (System.ServiceModel.FaultException ex) { throw new System.Runtime.InteropServices.COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message); }
             catch (System.TimeoutException ex) { throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message); }
@@ -166,7 +166,7 @@ namespace KNmReugpBD
 
         public void AsignaEmpresa(object pDataIN)
         {
-            try { object[] DataIN = (object[])pDataIN; com.AsignaEmpresa(DataIN) ; }
+            try { com.AsignaEmpresa((object[])pDataIN); }
             catch (System.ServiceModel.FaultException ex) { throw new System.Runtime.InteropServices.COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message); }
             catch (System.TimeoutException ex) { throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message); }
